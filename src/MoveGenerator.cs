@@ -55,9 +55,8 @@ namespace EngineNS
 				
 				foreach (Square s in sortedList)
 				{
-					// refSquare does not change inside this loop, so the test either takes every
-					// square of the list or none.
-					if (refSquare == causeSquare)
+					// Squares of the same cause as the cause square are taken.
+					if ((sortedList == sort.sortedBlack[(int)squareQuality] ? s.causeSquareBlack : s.causeSquareWhite) == refSquare)
 					{
 						generatedSquares.Add(s);
 					}

@@ -4,6 +4,7 @@ namespace EngineNS
 	using System.Text.RegularExpressions;
 	using System.Collections.Generic;
 	using System.IO;
+	using System.Globalization;
 
 	public class OpenFile
 	{
@@ -26,7 +27,7 @@ namespace EngineNS
 
 		private void LoadRecFile (string fileName)
 		{
-			StreamReader r = new StreamReader(fileName);
+			using StreamReader r = new StreamReader(fileName);
 			FileName = fileName;
 			BlackPlayerName = r.ReadLine ();
 			WhitePlayerName = r.ReadLine ();
@@ -48,7 +49,7 @@ namespace EngineNS
 				int row = Convert.ToInt32(ma.Result("${row}"));
 				int column = Convert.ToInt32(ma.Result("${column}"));
 				// The seconds are converted to milliseconds: 1.25 gives 1250 ms.
-				TimeSpan time = new TimeSpan(0,0,0,0,(int)(1000.0*Convert.ToDouble(ma.Result("${time}"))));
+				TimeSpan time = new TimeSpan(0,0,0,0,(int)(1000.0*Convert.ToDouble(ma.Result("${time}"), CultureInfo.InvariantCulture)));
 				string bestLine = ma.Result("${bestLine}");
 				MoveList.Add(new Move(row, column, time, bestLine));
 			}

@@ -2,6 +2,7 @@ namespace EngineNS.Tests
 {
 	using System;
 	using System.IO;
+	using System.Globalization;
 	using Xunit;
 
 	public class ProgramTests
@@ -27,8 +28,13 @@ namespace EngineNS.Tests
 		[Fact]
 		public void RecordIsReplayedAndAnswered ()
 		{
-			// Black's four f6-i6 is closed by White's e6: White must block at j6.
+			// Black's four f6-i6 is closed by White's e6: White must block at j6. The seconds keep
+			// their dot where the culture writes a decimal comma.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("");
+			CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator = ",";
 			string blocked = Run("closed-four.rec", "B\nW\n5,5,1.0,\n5,4,1.0,\n5,6,1.0,\n10,10,1.0,\n5,7,1.0,\n10,12,1.0,\n5,8,1.0,\n");
+			CultureInfo.CurrentCulture = culture;
 			Assert.StartsWith("0 Black: B", blocked);
 			Assert.Contains("7. i6 1s", blocked);
 			Assert.Contains("White: j6 (", blocked);
