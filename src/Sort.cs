@@ -18,13 +18,12 @@ namespace EngineNS
 
 			squareValues = new int[maxSortedList];
 
-			int i, pow;
+			int i;
 			for (i=0; i<maxSortedList; i++)
 			{
 				// Weights grow by a factor of 1.5 per quality and are truncated: index 0 gives 1,
 				// index 2 gives 2, index 19 gives 2216.
-				pow = (int)Math.Pow(1.5, i);
-				squareValues[i] = (int)pow;
+				squareValues[i] = (int)Math.Pow(1.5, i);
 			}
 
 			// The sum of the square values
