@@ -38,7 +38,7 @@ namespace EngineNS
 			timeoutCounter = 0;
 			bestLines = null;
 			depthExamined = 0;
-			startTime = System.DateTime.Now;
+			startTime = DateTime.Now;
 			for (int ply=0; ply<depth; ply++)
 			{
 				tmpBestLineIndex = -1;
@@ -123,8 +123,7 @@ namespace EngineNS
 			timeoutCounter--;
 
 			if (ply == 0) {
-				BestLine r = new BestLine(whoIsOnMove==Who.BlackPlayer ? sort.Value : -sort.Value);
-				return r;
+				return new BestLine(whoIsOnMove==Who.BlackPlayer ? sort.Value : -sort.Value);
 			}
 
 			List<Square> squares = moveGenerator.GenerateMoves(whoIsOnMove, null);
